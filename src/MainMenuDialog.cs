@@ -286,6 +286,8 @@ namespace Game.UI {
       // Reversing puts the most recently added pack theme at index 0. If no packs are installed,
       // Default stays at index 0.
       menuthemes.ReverseInPlace();
+      // currentIndex survives the rebuild; wrapping it keeps it inside a list that has shrunk.
+      currentIndex %= menuthemes.Count;
     }
 
     public static string ImageNameForTheme(GamePreferences.MenuTheme theme) {
@@ -300,8 +302,7 @@ namespace Game.UI {
     }
 
     public static void ShowBackgroundImage(GameObject container) {
-      // currentIndex is not reset by Initialize. If the theme list shrinks, an old index can fall
-      // outside its range.
+      // Initialize keeps currentIndex inside the theme list.
       var theme = menuthemes[currentIndex];
       string name = ImageNameForTheme(theme);
 
