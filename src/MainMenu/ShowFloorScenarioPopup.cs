@@ -15,7 +15,7 @@ namespace Game.UI.MainMenu {
       public string scenario;
     }
 
-    public ShowFloorScenarioPopup.Config config;
+    public Config config;
 
     /// <summary>
     /// Each list must hold exactly 3 entries, one for each row under Panel/Choices. A null entry
@@ -32,7 +32,7 @@ namespace Game.UI.MainMenu {
                 "Scenarios/Demo/Scenario2_2"} },
     };
 
-    public ShowFloorScenarioPopup(ShowFloorScenarioPopup.Config config) : base() {
+    public ShowFloorScenarioPopup(Config config) : base() {
       this.config = config;
     }
 
