@@ -315,11 +315,10 @@ namespace Game.UI {
     }
 
     public static string MakeImageRotatorTextLabel() {
-      var digits = Enumerable.Range(0, menuthemes.Count);
+      var indices = Enumerable.Range(0, menuthemes.Count);
       // Builds one dot per theme, with sprite 149 marking the current theme and 148 the others.
-      string[] texts = digits.Select(i => (i == currentIndex) ? "<sprite=149>" : "<sprite=148>").ToArray();
-      string combined = string.Join("   ", texts);
-      return combined;
+      string[] texts = indices.Select(i => (i == currentIndex) ? "<sprite=149>" : "<sprite=148>").ToArray();
+      return string.Join("   ", texts);
     }
   }
 }
