@@ -50,11 +50,11 @@ namespace Game.UI.MouseOvers {
 
       // rect.xMax and rect.yMin are offsets from the pivot. For example, a position x of 1800 with
       // an xMax of 200 on a canvas 1920 wide shifts the tooltip left by 80.
-      float gopos = screenpos.x + rect.xMax;
+      float goright = screenpos.x + rect.xMax;
       float gobot = screenpos.y + rect.yMin;
 
-      if (gopos > canvmax) {
-        rectTrans.anchoredPosition += new Vector2(canvmax - gopos, 0);
+      if (goright > canvmax) {
+        rectTrans.anchoredPosition += new Vector2(canvmax - goright, 0);
       }
       if (gobot < 0) {
         rectTrans.anchoredPosition += new Vector2(0, -gobot);
